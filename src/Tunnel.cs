@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a tunnel object; it adds no behaviour of its own.
+/// </summary>
+public class Tunnel : MonoBehaviour {
+
+
+}
