@@ -155,7 +155,7 @@ public class PlayerScript : MonoBehaviour {
 			player1.voteKey = player2.voteKey = KeyVote.NoKey;
             player1.hasVoted = player2.hasVoted = false;
 		}
-        else if(!isWaitingToVote)StartCoroutine(waitToReVote());
+        else if(player1.hasVoted && player2.hasVoted && !isWaitingToVote)StartCoroutine(waitToReVote());
 		
 	}
     IEnumerator waitToReVote() {
