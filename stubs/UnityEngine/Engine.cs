@@ -35,7 +35,7 @@ namespace UnityEngine {
             waking.Clear();
             foreach (MonoBehaviour b in woken) Send(b, "Awake");
             SendAll("FixedUpdate");
-            List<Collider> colliders = objects.SelectMany(o => o.components).OfType<Collider>().ToList();
+            Collider[] colliders = All<Collider>();
             foreach (Collider a in colliders)
                 foreach (Collider b in colliders) {
                     if (a == b || !Overlap(a, b)) touching.Remove((a, b));
@@ -59,8 +59,10 @@ namespace UnityEngine {
             else routines.Remove(routine);
         }
 
+        static T[] All<T>() => objects.SelectMany(o => o.components).OfType<T>().ToArray();
+
         static void SendAll(string message) {
-            foreach (MonoBehaviour b in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray()) Send(b, message);
+            foreach (MonoBehaviour b in All<MonoBehaviour>()) Send(b, message);
         }
 
         static void Send(MonoBehaviour b, string message, params object[] args) =>
