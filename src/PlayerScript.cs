@@ -63,12 +63,12 @@ public class PlayerScript : MonoBehaviour {
             inGameGUI.inst.info.text =  CameraPlayer.inst.GetPlayTime() + " Saniyede Kazandın!";
             return;
         }
-        // A waiting player keeps the retry countdown text instead.
-        if (!canMove && !isWaitingToVote)
+        // While either player waits, the retry countdown text stays.
+        if (!canMove && !player1.isWaitingToVote && !player2.isWaitingToVote)
         {
             inGameGUI.inst.info.text = "Yönü seçin!";
         }
-        else if (inGameGUI.inst.info.text != string.Empty && !isWaitingToVote)
+        else if (inGameGUI.inst.info.text != string.Empty && !player1.isWaitingToVote && !player2.isWaitingToVote)
         {
             inGameGUI.inst.info.text = string.Empty;
         }

@@ -41,8 +41,9 @@ namespace UnityEngine {
                     if (a == b || !Overlap(a, b)) touching.Remove((a, b));
                     else if (touching.Add((a, b))) foreach (MonoBehaviour m in a.gameObject.components.OfType<MonoBehaviour>()) Send(m, "OnTriggerEnter", b);
                 }
+            Resume(true);
             SendAll("Update");
-            foreach (var r in routines.ToArray()) if (Time.fixedTime >= r.Value) Step(r.Key);
+            Resume(false);
             screen.Clear();
             GUI.control = 0;
             if (click != null) GUI.focus = -1;
@@ -51,6 +52,11 @@ namespace UnityEngine {
             typed = null;
             if (Application.levelToLoad != null) Load();
             frame++;
+        }
+
+        // Resumes the due coroutines: those waiting for the fixed update right after the physics step, the rest after Update.
+        static void Resume(bool fixedStep) {
+            foreach (var r in routines.ToArray()) if (Time.fixedTime >= r.Value && r.Key.Current is WaitForFixedUpdate == fixedStep) Step(r.Key);
         }
 
         // Runs a coroutine to its next yield: WaitForSeconds resumes it by time, any other yield in the next frame.
