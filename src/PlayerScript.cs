@@ -64,11 +64,12 @@ public class PlayerScript : MonoBehaviour {
             return;
         }
         // While either player waits, the retry countdown text stays.
-        if (!canMove && !player1.isWaitingToVote && !player2.isWaitingToVote)
+        bool waiting = player1.isWaitingToVote || player2.isWaitingToVote;
+        if (!canMove && !waiting)
         {
             inGameGUI.inst.info.text = "Yönü seçin!";
         }
-        else if (inGameGUI.inst.info.text != string.Empty && !player1.isWaitingToVote && !player2.isWaitingToVote)
+        else if (inGameGUI.inst.info.text != string.Empty && !waiting)
         {
             inGameGUI.inst.info.text = string.Empty;
         }

@@ -56,7 +56,7 @@ namespace UnityEngine {
 
         // Resumes the due coroutines: those waiting for the fixed update right after the physics step, the rest after Update.
         static void Resume(bool fixedStep) {
-            foreach (var r in routines.ToArray()) if (Time.fixedTime >= r.Value && r.Key.Current is WaitForFixedUpdate == fixedStep) Step(r.Key);
+            foreach (var r in routines.ToArray()) if (Time.fixedTime >= r.Value && (r.Key.Current is WaitForFixedUpdate) == fixedStep) Step(r.Key);
         }
 
         // Runs a coroutine to its next yield: WaitForSeconds resumes it by time, any other yield in the next frame.
