@@ -26,8 +26,8 @@ public class inGameGUI : MonoBehaviour {
                 GlobalSettings.p1 = GUI.TextField(new Rect(0f,0f, w, h), GlobalSettings.p1, p1);
                 GlobalSettings.p2 = GUI.TextField(new Rect(Screen.width - w, 0f, w, h), GlobalSettings.p2, p2);
 
-                w = (float)start.normal.background.width * 0.5f;
-                h = (float)start.normal.background.height * 0.5f;
+                w = start.normal.background.width * 0.5f;
+                h = start.normal.background.height * 0.5f;
                 
 
                 // Start button at half its texture size, centred at the bottom edge.
@@ -40,8 +40,8 @@ public class inGameGUI : MonoBehaviour {
             }
         }
         if (GlobalSettings.isEnd) {
-            float w = (float)restart.normal.background.width;
-            float h = ( float)restart.normal.background.height;
+            float w = restart.normal.background.width;
+            float h = restart.normal.background.height;
 
             // Reloading does not reset static flags, so they are cleared here.
             if (GUI.Button(new Rect(Screen.width * 0.5f - w / 2,Screen.height * 0.8f  - h/2, w , h), string.Empty, restart)) {
