@@ -5,11 +5,11 @@ public class MidCollider : MonoBehaviour {
 
 	public switchScript sw;
 
-	SwitchStruct sst = null;
+	SwitchStruct exit = null;
 
-	bool c1,c2,isMov;
+	bool hitCenter1,hitCenter2,isMov;
 	bool isRot,isPos;
-	float sTimer;
+	float lastJunctionTime;
 
 	GUIStyle gs;
 
@@ -24,7 +24,7 @@ public class MidCollider : MonoBehaviour {
 	}
 
 	IEnumerator MoveCamera(){
-		sst = sw.getStruct(PlayerScript.key);
+		exit = sw.getStruct(PlayerScript.key);
 
 		isMov = true;
 
@@ -41,19 +41,19 @@ public class MidCollider : MonoBehaviour {
 		PlayerScript.key = KeyVote.NoKey;
 		PlayerScript.canMove = true;
 		isMov = false;
-		sst = null;
+		exit = null;
 	}
 	IEnumerator mvRot(){
 		isRot = true;
 
-		Vector3 vr = sst.tunnel.transform.rotation.eulerAngles;
-		Vector3 TargetDir = new Vector3(vr.x,vr.y * sst.rotMult,vr.z);
+		Vector3 tunnelAngles = exit.tunnel.transform.rotation.eulerAngles;
+		Vector3 TargetDir = new Vector3(tunnelAngles.x,tunnelAngles.y * exit.rotMult,tunnelAngles.z);
 		Vector3 rot = transform.parent.rotation.eulerAngles;
 		
 		// A tunnel with zero rotation gives no target, so the turn becomes 90 degrees per rotMult
 		// from the current heading.
 		if(TargetDir == Vector3.zero){
-			TargetDir = new Vector3(0,rot.y + 90 * sst.rotMult,0);
+			TargetDir = new Vector3(0,rot.y + 90 * exit.rotMult,0);
 		}
 		else if(TargetDir .y == 0 && rot.y > 180){
 			TargetDir.y = 360;
@@ -74,8 +74,8 @@ public class MidCollider : MonoBehaviour {
 	IEnumerator mvPos(){
 		isPos = true;
 
-		Transform g = sw.transform.parent.FindChild("center");
-		Vector3 goPos = new Vector3(g.position.x,transform.parent.position.y,g.position.z);
+		Transform center = sw.transform.parent.FindChild("center");
+		Vector3 goPos = new Vector3(center.position.x,transform.parent.position.y,center.position.z);
 
 		float t = 0;
 		while(t<1) {
@@ -98,17 +98,17 @@ public class MidCollider : MonoBehaviour {
 		}
 		
 		// Both center markers must be hit in sequence; any other trigger resets them.
-		if(c.name == "center1")c1 = true;
-		else if(c.name == "center2")c2 = true;
-		else c1 = c2 = false;
+		if(c.name == "center1")hitCenter1 = true;
+		else if(c.name == "center2")hitCenter2 = true;
+		else hitCenter1 = hitCenter2 = false;
 
 
 
 
 		// The 2 second window stops one junction from firing twice.
-		if(c1 && c2 && sTimer + 2 < Time.fixedTime){
-			sTimer = Time.fixedTime;
-			c1 = c2 = false;
+		if(hitCenter1 && hitCenter2 && lastJunctionTime + 2 < Time.fixedTime){
+			lastJunctionTime = Time.fixedTime;
+			hitCenter1 = hitCenter2 = false;
 			PlayerScript.canMove = false;
 
 			// A single-exit junction skips voting: both players count as voted and its only
