@@ -48,7 +48,7 @@ public class PlayerScript : MonoBehaviour {
         playerNameMesh.text = playerName;
 		defZPos = transform.localPosition.z;
 		moveVec = transform.localPosition;
-		c = gameObject.GetComponent<CapsuleCollider>();
+		capsule = gameObject.GetComponent<CapsuleCollider>();
     }
 
     public void Init() {
@@ -93,15 +93,15 @@ public class PlayerScript : MonoBehaviour {
                 }
         }
 
-        // animStd blocks new slides and idle or run crossfades until the slide ends.
-        if (Input.GetKeyDown(down) && !animStd) {
+        // isSliding blocks new slides and idle or run crossfades until the slide ends.
+        if (Input.GetKeyDown(down) && !isSliding) {
             StartCoroutine(Slide());
            
         }
-        else if (!canMove && !animStd) {
+        else if (!canMove && !isSliding) {
             gameObject.animation.CrossFade("idle");
         }
-        else if(!animStd){
+        else if(!isSliding){
             gameObject.animation.CrossFade("run");
         }
 
@@ -123,23 +123,23 @@ public class PlayerScript : MonoBehaviour {
             transform.localPosition = Vector3.Lerp(transform.localPosition, moveVec, timer);
         }
         else transform.localPosition = moveVec;
-        isSameXAsOtherPlayer();
+        keepApartFromOtherPlayer();
 
         
 	}
 
-    bool animStd = false;
+    bool isSliding = false;
     IEnumerator Slide() {
-        animStd = true;
+        isSliding = true;
         gameObject.animation.CrossFade("slide");
-        c.height = 1;
-        c.center = new Vector3(0, 0.5f, 0);
+        capsule.height = 1;
+        capsule.center = new Vector3(0, 0.5f, 0);
         // The collider stays halved for 1.11 seconds, matching the slide clip.
         yield return new WaitForSeconds(1.11f);
         gameObject.animation.CrossFade("run");
-        c.height = 2;
-        c.center = new Vector3(0, 1, 0);
-        animStd = false;
+        capsule.height = 2;
+        capsule.center = new Vector3(0, 1, 0);
+        isSliding = false;
 
 
     }
@@ -176,7 +176,7 @@ public class PlayerScript : MonoBehaviour {
     
     }
 
-	void isSameXAsOtherPlayer(){
+	void keepApartFromOtherPlayer(){
 		// Players in the same lane are split by half a unit along z, one back and one forward, so
 		// they do not overlap.
 		if(player1.moveVec.x == player2.moveVec.x){
@@ -200,7 +200,7 @@ public class PlayerScript : MonoBehaviour {
         moveVec += add;
     }
 
-    CapsuleCollider c;
+    CapsuleCollider capsule;
     /// <summary>
     /// Any obstacle restarts the level for both; GameEnd stops the clock.
     /// </summary>
