@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/jobs.md, through the level that the example builds. The scripts keep
+// One test for each thing a player does, through the level that the example builds. The scripts keep
 // static state, so the tests stay in one class, which runs them one after another.
 public class Jobs {
     static PlayerScript P1 => PlayerScript.player1;
